@@ -157,7 +157,7 @@ namespace FindTeddy
             spriteFont = Content.Load<SpriteFont>("fonts\\FindTeddySpriteFont");
             t2dLogo = Content.Load<Texture2D>("orts\\logo");
             t2dTrialVersion = Content.Load<Texture2D>("orts\\trialversion");
-            t2dWhite = new Texture2D(GraphicsDevice, 1, 1, 1, TextureUsage.None, SurfaceFormat.Color);
+            t2dWhite = new Texture2D(GraphicsDevice, 1, 1);
             t2dWhite.SetData(new Color[] { Color.White });
             background.loadContent(Content, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height, t2dWhite);
             splashScreen.loadContent(Content);
@@ -240,6 +240,7 @@ namespace FindTeddy
                 }
             }
             background.update();
+            SoundManager.update();
             base.Update(gameTime);
         }
 
@@ -247,7 +248,7 @@ namespace FindTeddy
         {
             GraphicsDevice.Clear(Color.CornflowerBlue);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             background.draw(spriteBatch);
             if (nextScreen != null)
             {
@@ -390,7 +391,7 @@ namespace FindTeddy
                     new Rectangle(x, y, w, h),
                     Color.White);
 
-                int delta = (int)(gameTime.TotalRealTime.TotalMilliseconds/60) % 150;
+                int delta = (int)(gameTime.TotalGameTime.TotalMilliseconds/60) % 150;
                 float alpha = 1.0f;
                 if (delta < 50)
                 {

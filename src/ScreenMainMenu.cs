@@ -59,7 +59,7 @@ namespace FindTeddy
             // Yes exits and any other answer just closes it.
             if (exitDialog != null)
             {
-                if (exitDialog.DialogResult != DialogResult.None)
+                if (exitDialog.DialogResult != DialogResult.AwaitingInput)
                 {
                     if (exitDialog.DialogResult == DialogResult.Yes)
                     {

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using System;
 using Microsoft.Xna.Framework.GamerServices;
-using FindTeddyLibrary;
 
 
 ////////////////////////////////////////////////////////////
@@ -204,7 +203,7 @@ namespace FindTeddy
                 if (giveUpDialog != null)
                 {
                     //if it gets a result, remove it
-                    if (giveUpDialog.DialogResult != DialogResult.NoResult)
+                    if (giveUpDialog.DialogResult != DialogResult.AwaitingInput)
                     {
                         // Answering No just closes the dialog and play goes on.
                         if (giveUpDialog.DialogResult == DialogResult.Yes)
@@ -665,13 +664,13 @@ namespace FindTeddy
                 drawUnlockedItem(gameTime, spriteBatch, (int)ui1X,
                    getTeddyCentreYSize(0, 131) - 65 - 10, offset);
 
-                drawUnlockedItem(gameTime, spriteBatch, getTeddyCentreXSize(3, 131) - 65 + 10 + offset,
+                drawUnlockedItem(gameTime, spriteBatch, getTeddyCentreXSize(3, 131) - 65 + 10,
                     (int)ui2Y, offset);
 
-                drawUnlockedItem(gameTime, spriteBatch, (int)ui3X + offset,
+                drawUnlockedItem(gameTime, spriteBatch, (int)ui3X,
                     getTeddyCentreYSize(3, 131) - 65 + 10, offset);
 
-                drawUnlockedItem(gameTime, spriteBatch, getTeddyCentreXSize(0, 131) - 65 - 10 + offset,
+                drawUnlockedItem(gameTime, spriteBatch, getTeddyCentreXSize(0, 131) - 65 - 10,
                     (int)ui4Y, offset);
             }
         }
@@ -682,11 +681,10 @@ namespace FindTeddy
         //draws the unlocked item, on in four quadrants. 
         private void drawUnlockedItem(GameTime gameTime, SpriteBatch spriteBatch, int x, int y, int offset)
         {
-            // The x passed in gets offset added here as well.
             Teddy.drawTeddyItem(spriteBatch, unlockedItem, x + offset, y, 131);
 
             //flash the words Unlocked
-            if ((int)(gameTime.TotalRealTime.TotalMilliseconds / 600) % 3 != 0)
+            if ((int)(gameTime.TotalGameTime.TotalMilliseconds / 600) % 3 != 0)
             {
                 DrawHelper.drawBorderedStringCentreXY(spriteBatch, game.Font, "unlocked",
                     x + (131/2) + offset, y + (131 / 2), Color.Black, Color.Gold);
@@ -1662,9 +1660,9 @@ namespace FindTeddy
                     {
                         found = false;
                     }
-                    //Also not allowed to match this teddy's existing value
-                    //as this will only ever encourage a guess
-                    else if (rand == value)
+                    //Also not allowed to end with the clue's value (5 keeps
+                    //this teddy's existing value) as it would then match the clue
+                    else if ((rand == value) || ((rand == 5) && (teddy.getAttribute(attr) == value)))
                     {
                         found = false;
                     }

@@ -51,7 +51,7 @@ namespace FindTeddy
                 startedSound = true;
             }
             // Each animation phase returns early, so only one phase advances per frame.
-            if (splashState == SplashAnimation.LoadingLogo)
+            if (splashState == SplashAnimation.TitleMovingOn)
             {
                 // The title rises by 20 per frame from 580 until it passes 150, then drops by 10
                 // per frame until it passes 244; that overshoot gives the bounce.
@@ -82,7 +82,7 @@ namespace FindTeddy
                 // START is ignored until content has loaded and at least 5000 ms of real time have
                 // passed, so input cannot skip ahead of loading.
                 if (game.IsLoadingContent) return;
-                if (gameTime.TotalRealTime.TotalMilliseconds < splashtimeMS) return;
+                if (gameTime.TotalGameTime.TotalMilliseconds < splashtimeMS) return;
                 message = "Press START";
                 if (iss.wasKeyPressed(Keys.Enter) || iss.wasButtonPressed(Buttons.Start))
                 {
@@ -115,7 +115,7 @@ namespace FindTeddy
             {
                 // The prompt blinks: in each 1800 ms cycle it is hidden for the first 600 ms and
                 // shown for the next 1200 ms.
-                if ((int)(gameTime.TotalRealTime.TotalMilliseconds / 600) % 3 != 0)
+                if ((int)(gameTime.TotalGameTime.TotalMilliseconds / 600) % 3 != 0)
                 {
                     DrawHelper.drawStringCentreXY(spriteBatch, game.Font, message, game.CentreX + offset, game.CentreY + 125, Color.White);
                 }

@@ -8,6 +8,7 @@ namespace FindTeddy
     {
         // Constants
         public static int NOT_USED = -1;
+        public static int NUM_ATTRS = 5;
             
         // Images
         private static Texture2D           t2dWhite;
