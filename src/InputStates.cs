@@ -59,13 +59,8 @@ namespace FindTeddy
             lastKeyboardState = keyboardState;
             keyboardState = keyboard;
 
-            GamePadState[] swap = lastGamePadStates;
             lastGamePadStates = gamePadStates;
-            gamePadStates = swap;
-            gamePadStates[0] = pad1;
-            gamePadStates[1] = pad2;
-            gamePadStates[2] = pad3;
-            gamePadStates[3] = pad4;
+            gamePadStates = new GamePadState[] { pad1, pad2, pad3, pad4 };
 
             // A released direction starts its timing afresh when next pressed.
             for (int d = 0; d < repeatAtMS.Length; d++)

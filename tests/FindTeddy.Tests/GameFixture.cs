@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -210,6 +211,20 @@ namespace FindTeddy.Tests
                 Thread.Sleep(10);
             }
             Assert.True(done());
+        }
+
+        public string SavedFile { get { return Path.Combine(SaveFolder, "FindTeddy", "saveddata.xml"); } }
+
+        /// <summary>
+        /// Waits for the game's save thread to write saveddata.xml, and reads it.
+        /// </summary>
+        public SavedData waitForSavedFile()
+        {
+            waitFor(() => Messages.Count == 0 && File.Exists(SavedFile));
+            using (FileStream stream = File.OpenRead(SavedFile))
+            {
+                return (SavedData)new XmlSerializer(typeof(SavedData)).Deserialize(stream);
+            }
         }
 
         public IList Messages { get { return (IList)get(Game.DialogMessages, "messagesToShow"); } }

@@ -1,8 +1,7 @@
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using static FindTeddy.Tests.GameFixture;
 
 namespace FindTeddy.Tests
 {
@@ -14,11 +13,6 @@ namespace FindTeddy.Tests
         public PlayTests(GameFixture fixture)
         {
             f = fixture;
-        }
-
-        private static object get(object o, string name)
-        {
-            return GameFixture.get(o, name);
         }
 
         private static Teddy[] teddies(ScreenPlay play)
@@ -57,14 +51,6 @@ namespace FindTeddy.Tests
             for (int j = 0; j < index / size; j++)
             {
                 f.press(Keys.Down);
-            }
-        }
-
-        private SavedData savedFile()
-        {
-            using (FileStream stream = File.OpenRead(Path.Combine(f.SaveFolder, "FindTeddy", "saveddata.xml")))
-            {
-                return (SavedData)new XmlSerializer(typeof(SavedData)).Deserialize(stream);
             }
         }
 
@@ -191,7 +177,7 @@ namespace FindTeddy.Tests
             {
                 f.Game.createPlayer(0);
                 f.Game.loadSavedData();
-                GameFixture.waitFor(() => f.Game.isDataSaveable());
+                waitFor(() => f.Game.isDataSaveable());
 
                 ScreenPlay play = startLevel(PlayLevel.Level3);
                 cursorTo(play, (Teddy)get(play, "answerTeddy"));
@@ -199,8 +185,7 @@ namespace FindTeddy.Tests
                 TeddyItem item = (TeddyItem)get(play, "unlockedItem");
                 Assert.NotNull(item);
                 Assert.True(f.Game.Player.isItemUnlocked(item.Attr, item.Value));
-                GameFixture.waitFor(() => f.Messages.Count == 0 && File.Exists(Path.Combine(f.SaveFolder, "FindTeddy", "saveddata.xml")));
-                Assert.True(savedFile().getUnlockedItems("Unknown Player")[(int)item.Attr][item.Value]);
+                Assert.True(f.waitForSavedFile().getUnlockedItems("Unknown Player")[(int)item.Attr][item.Value]);
 
                 // After a wrong guess the right one unlocks nothing.
                 play = startLevel(PlayLevel.Level1);

@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using static FindTeddy.Tests.GameFixture;
 
 namespace FindTeddy.Tests
 {
@@ -16,8 +17,6 @@ namespace FindTeddy.Tests
         {
             f = fixture;
         }
-
-        private string SavedFile { get { return Path.Combine(f.SaveFolder, "FindTeddy", "saveddata.xml"); } }
 
         [Fact]
         public void fullGameMainMenuLoadsThePlayersTeddyItemsAndLevels()
@@ -34,17 +33,17 @@ namespace FindTeddy.Tests
                 }
                 unlocked[(int)TeddyAttribute.Paw][4] = true;
                 data.addUnlockedItems("Unknown Player", unlocked);
-                Directory.CreateDirectory(Path.GetDirectoryName(SavedFile));
-                using (FileStream stream = File.Create(SavedFile))
+                Directory.CreateDirectory(Path.GetDirectoryName(f.SavedFile));
+                using (FileStream stream = File.Create(f.SavedFile))
                 {
                     new XmlSerializer(typeof(SavedData)).Serialize(stream, data);
                 }
 
                 f.Game.createPlayer(0);
-                GameFixture.set(GameFixture.get(f.Game, "mainMenuScreen"), "initialLoadAttempted", false);
+                set(get(f.Game, "mainMenuScreen"), "initialLoadAttempted", false);
                 f.toScreen("MainMenu");
                 f.tickUntil(() => f.Game.Player.MyTeddy.getAttribute(TeddyAttribute.Colour) == 3);
-                GameFixture.waitFor(() => f.Game.isDataSaveable());
+                waitFor(() => f.Game.isDataSaveable());
 
                 Teddy teddy = f.Game.Player.MyTeddy;
                 Assert.Equal(new[] { 3, 1, Teddy.NOT_USED, 2, 4 }, new[] { teddy.getAttribute(TeddyAttribute.Colour), teddy.getAttribute(TeddyAttribute.Hat), teddy.getAttribute(TeddyAttribute.Wearing), teddy.getAttribute(TeddyAttribute.EyeCover), teddy.getAttribute(TeddyAttribute.Paw) });
@@ -57,7 +56,7 @@ namespace FindTeddy.Tests
                 f.tick();
                 System.Threading.Thread.Sleep(100);
                 Assert.Equal(0, f.Game.Player.MyTeddy.getAttribute(TeddyAttribute.Colour));
-                File.Delete(SavedFile);
+                File.Delete(f.SavedFile);
             }));
         }
 
@@ -69,27 +68,27 @@ namespace FindTeddy.Tests
                 f.Messages.Clear();
                 f.Game.createPlayer(0);
                 f.Game.SavedData.SaveDataToDisk = false;
-                if (File.Exists(SavedFile))
+                if (File.Exists(f.SavedFile))
                 {
-                    File.Delete(SavedFile);
+                    File.Delete(f.SavedFile);
                 }
 
                 f.Game.saveSavedData();
                 Assert.Equal("Saving of Game Data not available in Trial Mode", f.TopMessage);
-                Assert.False(File.Exists(SavedFile));
+                Assert.False(File.Exists(f.SavedFile));
                 f.Messages.Clear();
 
                 f.fullGame(() =>
                 {
                     f.Game.loadSavedData();
-                    GameFixture.waitFor(() => f.Game.isDataSaveable());
+                    waitFor(() => f.Game.isDataSaveable());
                     Assert.Equal(0, f.Game.Player.MyTeddy.getAttribute(TeddyAttribute.Colour));
                     Assert.Equal(Teddy.NOT_USED, f.Game.Player.MyTeddy.getAttribute(TeddyAttribute.Hat));
                     Assert.Null(f.TopMessage);
 
-                    File.WriteAllText(SavedFile, "<SavedData><musicLevel>loud");
+                    File.WriteAllText(f.SavedFile, "<SavedData><musicLevel>loud");
                     f.Game.loadSavedData();
-                    GameFixture.waitFor(() => f.TopMessage != null);
+                    waitFor(() => f.TopMessage != null);
                     Assert.Equal("Load of Saved Game Data Failed", f.TopMessage);
                 });
                 f.Messages.Clear();
@@ -105,7 +104,7 @@ namespace FindTeddy.Tests
                 f.Messages.Clear();
                 f.press(Keys.Y);
                 Assert.Equal("You must be signed in to", f.TopMessage);
-                Assert.Equal("Unlock the Full Game", GameFixture.get(f.Messages[0], "line2"));
+                Assert.Equal("Unlock the Full Game", get(f.Messages[0], "line2"));
                 f.Messages.Clear();
 
                 SignedInGamer gamer = new SignedInGamer("Tester", (PlayerIndex)f.Game.Player.PadIndex, f.Game.T2DWhite);
@@ -150,7 +149,7 @@ namespace FindTeddy.Tests
                 f.press(Keys.B, Keys.X, Keys.A);
                 Assert.Equal("first", f.TopMessage);
                 f.press(Keys.A);
-                Assert.Equal(1, GameFixture.get(f.Screen, "currentPage"));
+                Assert.Equal(1, get(f.Screen, "currentPage"));
 
                 f.press(Keys.X);
                 Assert.Equal(DialogResult.AwaitingInput, question.DialogResult);
@@ -172,22 +171,22 @@ namespace FindTeddy.Tests
             f.run(() =>
             {
                 f.toScreen("MainMenu");
-                object balloon = ((System.Array)GameFixture.get(typeof(Background), "backgroundItems")).GetValue(0);
-                Vector2 start = (Vector2)GameFixture.get(balloon, "position");
+                object balloon = ((System.Array)get(typeof(Background), "backgroundItems")).GetValue(0);
+                Vector2 start = (Vector2)get(balloon, "position");
                 int least = int.MaxValue;
                 int mostAfterLeast = int.MinValue;
                 f.Game.moveToScreen("Credits");
-                while (GameFixture.get(f.Game, "nextScreen") != null)
+                while (get(f.Game, "nextScreen") != null)
                 {
                     f.tick();
-                    int offset = (int)GameFixture.get(f.Game, "screen_move_offset");
+                    int offset = (int)get(f.Game, "screen_move_offset");
                     least = System.Math.Min(least, offset);
                     mostAfterLeast = least <= -70 ? System.Math.Max(mostAfterLeast, offset) : mostAfterLeast;
                 }
                 Assert.True(least <= -70);
                 Assert.True(mostAfterLeast >= 50);
-                Assert.Same(GameFixture.get(f.Game, "creditsScreen"), f.Screen);
-                Assert.NotEqual(start, GameFixture.get(balloon, "position"));
+                Assert.Same(get(f.Game, "creditsScreen"), f.Screen);
+                Assert.NotEqual(start, get(balloon, "position"));
                 f.toScreen("MainMenu");
             });
         }

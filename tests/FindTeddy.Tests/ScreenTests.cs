@@ -1,8 +1,8 @@
 using System.IO;
 using System.Threading;
-using System.Xml.Serialization;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using static FindTeddy.Tests.GameFixture;
 
 namespace FindTeddy.Tests
 {
@@ -14,22 +14,6 @@ namespace FindTeddy.Tests
         public ScreenTests(GameFixture fixture)
         {
             f = fixture;
-        }
-
-        private static object get(object o, string name)
-        {
-            return GameFixture.get(o, name);
-        }
-
-        private string SavedFile { get { return Path.Combine(f.SaveFolder, "FindTeddy", "saveddata.xml"); } }
-
-        private SavedData waitForSave()
-        {
-            GameFixture.waitFor(() => f.Messages.Count == 0 && File.Exists(SavedFile));
-            using (FileStream stream = File.OpenRead(SavedFile))
-            {
-                return (SavedData)new XmlSerializer(typeof(SavedData)).Deserialize(stream);
-            }
         }
 
         private void assertMovesToMainMenu()
@@ -45,7 +29,7 @@ namespace FindTeddy.Tests
             {
                 f.Game.createPlayer(0);
                 f.Game.loadSavedData();
-                GameFixture.waitFor(() => f.Game.isDataSaveable());
+                waitFor(() => f.Game.isDataSaveable());
                 Teddy teddy = f.Game.Player.MyTeddy;
                 f.Game.Player.unlockItem(TeddyAttribute.Hat, 2);
                 f.toScreen("Build");
@@ -63,17 +47,17 @@ namespace FindTeddy.Tests
                 f.press(Keys.Right, Keys.A);
                 Assert.Equal(2, teddy.getAttribute(TeddyAttribute.Hat));
 
-                File.Delete(SavedFile);
+                File.Delete(f.SavedFile);
                 f.press(Keys.B);
-                Assert.Equal(2, waitForSave().getTeddyAttributeValues("Unknown Player")[(int)TeddyAttribute.Hat]);
+                Assert.Equal(2, f.waitForSavedFile().getTeddyAttributeValues("Unknown Player")[(int)TeddyAttribute.Hat]);
                 assertMovesToMainMenu();
 
                 // Leaving with nothing changed saves nothing.
-                File.Delete(SavedFile);
+                File.Delete(f.SavedFile);
                 f.toScreen("Build");
                 f.press(Keys.B);
                 Thread.Sleep(100);
-                Assert.False(File.Exists(SavedFile));
+                Assert.False(File.Exists(f.SavedFile));
                 assertMovesToMainMenu();
             }));
         }
@@ -84,7 +68,7 @@ namespace FindTeddy.Tests
             f.run(() => f.fullGame(() =>
             {
                 f.Game.loadSavedData();
-                GameFixture.waitFor(() => f.Game.isDataSaveable());
+                waitFor(() => f.Game.isDataSaveable());
                 SavedData levels = f.Game.SavedData;
                 levels.musicLevel = 9;
                 levels.soundEffectsLevel = 1;
@@ -105,18 +89,18 @@ namespace FindTeddy.Tests
                 Assert.Equal(OptionMenuOption.SoundEffectsLouder, get(options, "optionMenuOption"));
                 Assert.Equal(1, levels.soundEffectsLevel);
 
-                File.Delete(SavedFile);
+                File.Delete(f.SavedFile);
                 f.press(Keys.X);
-                SavedData saved = waitForSave();
+                SavedData saved = f.waitForSavedFile();
                 Assert.Equal(9, saved.musicLevel);
                 Assert.Equal(1, saved.soundEffectsLevel);
 
-                File.Delete(SavedFile);
+                File.Delete(f.SavedFile);
                 f.press(Keys.X);
                 levels.SaveDataToDisk = false;
                 f.press(Keys.A, Keys.X);
                 Thread.Sleep(100);
-                Assert.False(File.Exists(SavedFile));
+                Assert.False(File.Exists(f.SavedFile));
                 levels.SaveDataToDisk = true;
 
                 f.press(Keys.B);

@@ -2,6 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using static FindTeddy.Tests.GameFixture;
 
 namespace FindTeddy.Tests
 {
@@ -30,18 +31,18 @@ namespace FindTeddy.Tests
                 {
                     splash.update(at(1), iss);
                 }
-                Assert.Equal(SplashAnimation.InstructionShowing, GameFixture.get(splash, "splashState"));
+                Assert.Equal(SplashAnimation.InstructionShowing, get(splash, "splashState"));
 
                 iss.updateStates(new KeyboardState(), default, default, start, default);
                 splash.update(at(4.9), iss);
-                Assert.Null(GameFixture.get(f.Game, "nextScreen"));
+                Assert.Null(get(f.Game, "nextScreen"));
 
                 iss.updateStates(new KeyboardState(), default, default, default, default);
                 iss.updateStates(new KeyboardState(), default, default, start, default);
                 splash.update(at(5.1), iss);
                 Assert.Equal(2, f.Game.Player.PadIndex);
                 Assert.Equal(2, iss.StartPlayerIndex);
-                Assert.Same(GameFixture.get(f.Game, "mainMenuScreen"), GameFixture.get(f.Game, "nextScreen"));
+                Assert.Same(get(f.Game, "mainMenuScreen"), get(f.Game, "nextScreen"));
                 f.settle();
             });
         }
@@ -53,14 +54,14 @@ namespace FindTeddy.Tests
             {
                 f.toScreen("MainMenu");
                 object menu = f.Screen;
-                while (!GameFixture.get(menu, "mainMenuOption").Equals(MainMenuOption.PlayLevel1))
+                while (!get(menu, "mainMenuOption").Equals(MainMenuOption.PlayLevel1))
                 {
                     f.press(Keys.Down);
                 }
                 f.press(Keys.Up);
-                Assert.Equal(MainMenuOption.Exit, GameFixture.get(menu, "mainMenuOption"));
+                Assert.Equal(MainMenuOption.Exit, get(menu, "mainMenuOption"));
                 f.press(Keys.Down);
-                Assert.Equal(MainMenuOption.PlayLevel1, GameFixture.get(menu, "mainMenuOption"));
+                Assert.Equal(MainMenuOption.PlayLevel1, get(menu, "mainMenuOption"));
 
                 string[] screens = { "playScreen", "playScreen", "playScreen", "playScreen", null, "optionsScreen", "helpScreen", "creditsScreen", "exitTrialScreen" };
                 for (int entry = 0; entry < screens.Length; entry++)
@@ -70,14 +71,14 @@ namespace FindTeddy.Tests
                     if (screens[entry] == null)
                     {
                         Assert.Equal("Not available in Trial Game!", f.TopMessage);
-                        Assert.Null(GameFixture.get(f.Game, "nextScreen"));
+                        Assert.Null(get(f.Game, "nextScreen"));
                         f.Messages.Clear();
                         f.fullGame(() => f.press(Keys.A));
                     }
-                    Assert.Same(GameFixture.get(f.Game, screens[entry] ?? "buildScreen"), GameFixture.get(f.Game, "nextScreen"));
+                    Assert.Same(get(f.Game, screens[entry] ?? "buildScreen"), get(f.Game, "nextScreen"));
                     if (entry < 4)
                     {
-                        Assert.Equal((PlayLevel)entry, GameFixture.get(GameFixture.get(f.Game, "playScreen"), "playLevel"));
+                        Assert.Equal((PlayLevel)entry, get(get(f.Game, "playScreen"), "playLevel"));
                     }
                     f.settle();
                     f.toScreen("MainMenu");
@@ -94,7 +95,7 @@ namespace FindTeddy.Tests
             {
                 f.toScreen("MainMenu");
                 object menu = f.Screen;
-                while (!GameFixture.get(menu, "mainMenuOption").Equals(MainMenuOption.Exit))
+                while (!get(menu, "mainMenuOption").Equals(MainMenuOption.Exit))
                 {
                     f.press(Keys.Up);
                 }
@@ -102,11 +103,11 @@ namespace FindTeddy.Tests
                 f.press(Keys.A);
                 Assert.Equal("Do you want to exit?", f.TopMessage);
                 f.press(Keys.B);
-                Assert.Null(GameFixture.get(menu, "exitDialog"));
-                Assert.False((bool)GameFixture.get(f.Game, "_shouldExit"));
+                Assert.Null(get(menu, "exitDialog"));
+                Assert.False((bool)get(f.Game, "_shouldExit"));
 
                 f.press(Keys.A, Keys.A);
-                Assert.True((bool)GameFixture.get(f.Game, "_shouldExit"));
+                Assert.True((bool)get(f.Game, "_shouldExit"));
             }));
         }
     }
