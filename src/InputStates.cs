@@ -119,14 +119,7 @@ namespace FindTeddy
 
         public bool wasButtonPressed(Buttons button)
         {
-            for (int i = 0; i < gamePadStates.Length; i++)
-            {
-                if (wasButtonPressed(i, button))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return padThatPressed(button) != -1;
         } // wasButtonPressed()
 
         /// <summary>
@@ -135,6 +128,19 @@ namespace FindTeddy
         /// </summary>
         public int whoPressedButton(Buttons button)
         {
+            int padIndex = padThatPressed(button);
+            if (padIndex == -1)
+            {
+                return 0;
+            }
+            return padIndex;
+        } // whoPressedButton()
+
+        /// <summary>
+        /// The first pad that pressed the button this frame, or -1 when none did.
+        /// </summary>
+        private int padThatPressed(Buttons button)
+        {
             for (int i = 0; i < gamePadStates.Length; i++)
             {
                 if (wasButtonPressed(i, button))
@@ -142,8 +148,8 @@ namespace FindTeddy
                     return i;
                 }
             }
-            return 0;
-        } // whoPressedButton()
+            return -1;
+        } // padThatPressed()
 
         private bool wasButtonPressed(int padIndex, Buttons button)
         {
