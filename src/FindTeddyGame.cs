@@ -164,9 +164,9 @@ namespace FindTeddy
 
             currentScreen = splashScreen;
 
+            loadingContent = true;
             Thread thread = new Thread(new ThreadStart(loadContentRun));
             thread.Start();
-            loadingContent = true;
         }
 
         private void loadContentRun()
@@ -556,6 +556,7 @@ namespace FindTeddy
                     "Exception while trying to read the file",
                     DialogType.Continue,
                     Sound.NotAllowed);
+                setSoundLevelsPlayMusic();
             }
         }
 

@@ -269,7 +269,7 @@ namespace FindTeddy
                                                  font, 
                                                  numberString, 
                                                  x + 2 + halfNumberBoxSize, 
-                                                 y + 4 + halfNumberBoxSize, 
+                                                 y + 2 + halfNumberBoxSize, 
                                                  numberBoxSize - 4, 
                                                  numberBoxSize - 4,
                                                  numberColour);
