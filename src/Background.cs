@@ -39,29 +39,21 @@ namespace FindTeddy
             // the green balloons fill slots 8 to 11.
             for (int i = 0; i < 4; i++)
             {
-                BackgroundItem b1 = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Red);
-                backgroundItems[i]=b1;
+                backgroundItems[i] = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Red);
 
-                BackgroundItem b2 = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Yellow);
-                backgroundItems[i+4]=b2;
+                backgroundItems[i + 4] = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Yellow);
 
-                BackgroundItem b3 = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Green);
-                backgroundItems[i + 8] = b3;
+                backgroundItems[i + 8] = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Green);
 
-                BackgroundItem b4 = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.HotPink);
-                backgroundItems[i + 12] = b4;
+                backgroundItems[i + 12] = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.HotPink);
 
-                BackgroundItem b5 = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Blue);
-                backgroundItems[i + 16] = b5;
+                backgroundItems[i + 16] = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Blue);
 
-                BackgroundItem b6 = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Lavender);
-                backgroundItems[i + 20] = b6;
+                backgroundItems[i + 20] = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Lavender);
 
-                BackgroundItem b7 = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Purple);
-                backgroundItems[i + 24] = b7;
+                backgroundItems[i + 24] = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.Purple);
 
-                BackgroundItem b8 = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.White);
-                backgroundItems[i + 28] = b8;
+                backgroundItems[i + 28] = new BackgroundItem(t2dballoondriftright, maxX, maxY, Color.White);
 
             }
 

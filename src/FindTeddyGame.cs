@@ -515,9 +515,7 @@ namespace FindTeddy
 
         private void loadSavedDataRun()
         {
-            Thread thread = Thread.CurrentThread;
-
-            thread.SetProcessorAffinity(new[] { 4 });
+            Thread.CurrentThread.SetProcessorAffinity(new[] { 4 });
 
             try
             {
@@ -622,8 +620,7 @@ namespace FindTeddy
 
         private void saveSavedDataRun()
         {
-            Thread thread = Thread.CurrentThread;
-            thread.SetProcessorAffinity(new[] { 4 });
+            Thread.CurrentThread.SetProcessorAffinity(new[] { 4 });
             DialogMessage msg = dialogMessages.addMessageAtStart(
                 "Saving Game Data: Do Not Switch Off", null, DialogType.NoInput);
 
