@@ -43,7 +43,7 @@ namespace FindTeddy
         /// </summary>
         public static void drawBorderedArea(SpriteBatch spriteBatch, int x, int y, int w, int h, Color colour)
         {
-            drawBorderedArea(spriteBatch, x, y, w, h, colour, new Color(Color.White, (int)colour.A), true);
+            drawBorderedArea(spriteBatch, x, y, w, h, colour, new Color(Color.White, colour.A), true);
         } // drawBorderedArea()
 
         public static void drawBorderedArea(SpriteBatch spriteBatch, int x, int y, int w, int h, Color fillColour, Color borderColour, bool fill)

@@ -156,7 +156,7 @@ namespace FindTeddy
             {
                 volume = 10;
             }
-            defaultCategory.SetVolume((float)volume/10.0f);
+            defaultCategory.SetVolume(volume/10.0f);
         }
 
         public static void setMusicVolume(int volume)
@@ -174,7 +174,7 @@ namespace FindTeddy
                 volume = 10;
             }
             // Music divides by 5, not 10, so level 5 gives 1.0 and level 10 gives 2.0.
-            musicCategory.SetVolume((float)volume / 5.0f);
+            musicCategory.SetVolume(volume / 5.0f);
         }
 
         /// <summary>

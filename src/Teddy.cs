@@ -191,7 +191,7 @@ namespace FindTeddy
                 // 5 pixels.
                 if (animationStep <= SMILE_END_STEP_1)
                 {
-                    float percent = (float)animationStep / (float)SMILE_END_STEP_1;
+                    float percent = (float)animationStep / SMILE_END_STEP_1;
                     animationY = SMILE_MOVEMENT * percent;
                     return;
                 }
