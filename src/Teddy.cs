@@ -248,7 +248,7 @@ namespace FindTeddy
 
                 string numberString = ((char)('a' + (myNumber-1))).ToString();
                 Color numberColour = new Color(Color.Gold, alpha);
-                Color numberBackgroundColour = new Color(Color.WhiteSmoke, alpha);
+                Color numberOutlineColour = new Color(Color.WhiteSmoke, alpha);
 
                 // The dark tag fill is capped at 0.6 opacity and also never exceeds alpha, so it
                 // fades with the rest of the box.
@@ -257,13 +257,13 @@ namespace FindTeddy
                 {
                     maxBackgroundAlpha = alpha;
                 }
-                Color numberStringColour = new Color(Color.Black, maxBackgroundAlpha);
+                Color numberBackgroundColour = new Color(Color.Black, maxBackgroundAlpha);
 
-                DrawHelper.drawRectangleOutline(spriteBatch, x+2, y+2, numberBoxSize, numberBoxSize, 2, numberBackgroundColour);
+                DrawHelper.drawRectangleOutline(spriteBatch, x+2, y+2, numberBoxSize, numberBoxSize, 2, numberOutlineColour);
 
                 spriteBatch.Draw(t2dWhite, 
                                  new Rectangle(x + 4, y + 4, numberBoxSize - 4, numberBoxSize - 4), 
-                                 numberStringColour);
+                                 numberBackgroundColour);
                 
                 DrawHelper.drawStringCentreXYFit(spriteBatch, 
                                                  font, 
