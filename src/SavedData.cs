@@ -129,21 +129,21 @@ namespace FindTeddy
 
             int old = gamerTags.Length;
             int newLength = old + 3;
-            string[] temp = new string[newLength];
-            int[][] temp2 = new int[newLength][];
-            bool[][][] temp3 = new bool[newLength][][];
+            string[] newGamerTags = new string[newLength];
+            int[][] newTeddyValuesByGamer = new int[newLength][];
+            bool[][][] newUnlockedItemsByGamer = new bool[newLength][][];
 
             // The three arrays must stay the same length and aligned by index, because a gamer's
             // slot indexes all of them.
             for (int j = 0; j < old; j++)
             {
-                temp[j] = gamerTags[j];
-                temp2[j] = teddyValuesByGamer[j];
-                temp3[j] = unlockedItemsByGamer[j];
+                newGamerTags[j] = gamerTags[j];
+                newTeddyValuesByGamer[j] = teddyValuesByGamer[j];
+                newUnlockedItemsByGamer[j] = unlockedItemsByGamer[j];
             }
-            gamerTags = temp;
-            teddyValuesByGamer = temp2;
-            unlockedItemsByGamer = temp3;
+            gamerTags = newGamerTags;
+            teddyValuesByGamer = newTeddyValuesByGamer;
+            unlockedItemsByGamer = newUnlockedItemsByGamer;
 
             gamerTags[old] = gamer;
             return old;
