@@ -171,11 +171,11 @@ namespace FindTeddy
             ui4Y = getTeddyCentreYSize(3, 131) - 65 + 10;
 
             // The items cover 413 pixels in 80 updates.
-            int iiloops = 80;
-            int iiscreenJumps = 413;
+            int slideLoops = 80;
+            int slidePixels = 413;
             // The cast keeps the fraction: 413 / 80 is 5.1625 per update, where integer division
             // would give 5.
-            uiDelta = iiscreenJumps / (float)iiloops;
+            uiDelta = slidePixels / (float)slideLoops;
         }
 
 
