@@ -45,7 +45,7 @@ namespace FindTeddy
         {
             myTeddy = new Teddy();
 
-            unlockedItems = new bool[5][];
+            unlockedItems = new bool[Teddy.NUM_ATTRS][];
             for (int j = 0; j < unlockedItems.Length; j++)
             {
                 unlockedItems[j] = new bool[5];
@@ -111,7 +111,7 @@ namespace FindTeddy
 
         public void putToSavedData(SavedData sd)
         {
-            int[] attributes = new int[5];
+            int[] attributes = new int[Teddy.NUM_ATTRS];
             attributes[(int)TeddyAttribute.Colour] = myTeddy.getAttribute(TeddyAttribute.Colour);
             attributes[(int)TeddyAttribute.Hat] = myTeddy.getAttribute(TeddyAttribute.Hat);
             attributes[(int)TeddyAttribute.Wearing] = myTeddy.getAttribute(TeddyAttribute.Wearing);

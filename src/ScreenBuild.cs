@@ -45,7 +45,7 @@ namespace FindTeddy
 
         public void loadContent(ContentManager Content)
         {
-            items = new TeddyItem[5][];
+            items = new TeddyItem[Teddy.NUM_ATTRS][];
             for (int j = 0; j < items.Length; j++)
             {
                 items[j] = new TeddyItem[5];

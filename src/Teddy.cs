@@ -47,7 +47,7 @@ namespace FindTeddy
         private static int SMILE_MOVEMENT = 15;
 
         // Class variables;
-        private int[] myAttributes = new int[5];
+        private int[] myAttributes = new int[NUM_ATTRS];
         /// <summary>
         /// -1 means no letter tag; draw maps 1 to 'a', 2 to 'b' and so on.
         /// </summary>
@@ -103,7 +103,7 @@ namespace FindTeddy
         {
             t2dWhite = w;
 
-            t2dAttributes = new Texture2D[5][];
+            t2dAttributes = new Texture2D[NUM_ATTRS][];
             
             for (int i = 0; i < t2dAttributes.Length; i++)
             {
