@@ -79,7 +79,7 @@ namespace FindTeddy
             }
             if (splashState == SplashAnimation.InstructionShowing)
             {
-                // START is ignored until content has loaded and at least 5000 ms of real time have
+                // START is ignored until content has loaded and at least 5000 ms of game time have
                 // passed, so input cannot skip ahead of loading.
                 if (game.IsLoadingContent) return;
                 if (gameTime.TotalGameTime.TotalMilliseconds < splashtimeMS) return;
